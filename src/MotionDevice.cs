@@ -8,8 +8,6 @@ using System.Data;
 using DRAVALIN.Diagnostics;
 using System.Windows.Forms;
 using System.Reflection.Emit;
-using DRAVALIN.DataTransform;
-using DRAVALIN.Utility;
 
 /********************************************************************************
 				            MotionDevice.cs
@@ -39,6 +37,21 @@ namespace DRAVALIN.Device
 		
 		//get position delegate
 		public delegate void DelegateOnGetPosition(int aAxisNo, double Position);
+
+		/// <summary>
+		/// Bits of the status word that GetAxisStatus returns and OnGetAxisStatus reports. A word
+		/// may hold several of them at once.
+		/// </summary>
+		[Flags]
+		public enum EAxisStatus : ushort
+		{
+			HW_CW_LIMIT_ERROR = 0x0001,
+			HW_CW_LIMIT = 0x0002,
+			HW_CCW_LIMIT = 0x0004,
+			HW_HOME_LIMIT = 0x0008,
+			INPOSION_ERROR = 0x0010,
+			SERVO_OFF = 0x0020,
+		}
 		
 		#region Protected Method
 		//marker attribute

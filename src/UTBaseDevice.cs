@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 
-using UT.CommonUtility;
-using UT.Diagnostics;
+using DRAVALIN.CommonUtility;
+using DRAVALIN.Diagnostics;
 
 namespace DRAVALIN.Device
 {
@@ -33,7 +33,7 @@ namespace DRAVALIN.Device
         private string m_Name;
         private string m_Description;
         private int m_ID;
-        private int m_CardNumber;
+        protected int m_CardNumber;
         private bool m_Active = false;
         private List<UTBaseDevice> m_ChildDeviceList;
         protected object m_Element;

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-using UT.Diagnostics;
+using DRAVALIN.Diagnostics;
 namespace DRAVALIN.Device
 {
     /// <summary>

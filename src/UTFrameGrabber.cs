@@ -338,8 +338,7 @@ namespace DRAVALIN.Device
 			return bRes;
 		}
 		/// <summary>
-		/// DisplayMode is not written back, while both loaders require it. A file saved from
-		/// scratch therefore fails to load until DisplayMode is added.
+		/// DisplayMode is written as its int, the form both loaders require.
 		/// </summary>
 		protected override bool UpdateSpecificAttribute(XmlElement pXmlElement)
 		{
@@ -352,6 +351,7 @@ namespace DRAVALIN.Device
 			pXmlElement.SetAttribute(ELEMENT_SPECIFICATT_BITSPERPIXEL, m_BitsPerPixel.ToString());
 			pXmlElement.SetAttribute(ELEMENT_SPECIFICATT_ROWPITCH, m_RowPitch.ToString());
 			pXmlElement.SetAttribute(ELEMENT_SPECIFICATT_FILEPATH, m_FilePath);
+			pXmlElement.SetAttribute(ELEMENT_SPECIFICATT_DISPLAYMODE, ((int)m_DisplayMode).ToString());
 			bRes = true;
 			return bRes;
 		}
@@ -391,6 +391,7 @@ namespace DRAVALIN.Device
 			pXElement.SetAttributeValue(ELEMENT_SPECIFICATT_BITSPERPIXEL, m_BitsPerPixel);
 			pXElement.SetAttributeValue(ELEMENT_SPECIFICATT_ROWPITCH, m_RowPitch);
 			pXElement.SetAttributeValue(ELEMENT_SPECIFICATT_FILEPATH, m_FilePath);
+			pXElement.SetAttributeValue(ELEMENT_SPECIFICATT_DISPLAYMODE, (int)m_DisplayMode);
 			bRes = true;
 			return bRes;
 		}

@@ -30,7 +30,6 @@ namespace DRAVALIN.Device
 		protected IONode[] m_InputNode;
 		protected IONode[] m_OutputNode;
 		protected int m_Type;
-		protected int m_CardNumber;
 		protected string m_FilePath;
 
 		public delegate void DelegateOnIOChange(int Index, bool Status);
