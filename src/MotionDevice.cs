@@ -489,6 +489,11 @@ namespace DRAVALIN.Device
                             m_Velocity[index].ActualResolution = Convert.ToDouble(pXmlNodeList[i].Attributes[ELEMENT_SPECIFICATT_ACTUALRESOLUTION].Value);
 						else
                             m_Velocity[index].ActualResolution = m_Velocity[index].PulseResolution;
+                        // FASpeed is optional and defaults to 1000, as in the XElement loader.
+                        if(pXmlNodeList[i].Attributes[ELEMENT_SPECIFICATT_FASPEED] != null)
+                            m_Velocity[index].FASpeed = Convert.ToDouble(pXmlNodeList[i].Attributes[ELEMENT_SPECIFICATT_FASPEED].Value);
+                        else
+                            m_Velocity[index].FASpeed = 1000;
                         // Speeds and travel limits are read from XML in millimetre units and
                         // divided here by PulseResolution (millimetres per pulse), so in memory
                         // they are held in pulses. For example, MaxVel 50 with Resolution 0.001
@@ -638,9 +643,7 @@ namespace DRAVALIN.Device
                             m_Velocity[index].ActualResolution = Convert.ToDouble(pElement.Attribute(ELEMENT_SPECIFICATT_ACTUALRESOLUTION).Value);
                         else
                             m_Velocity[index].ActualResolution = m_Velocity[index].PulseResolution;
-                        // FASpeed is optional in XElement configuration and defaults to 1000. The
-                        // XmlElement loader never reads FASpeed, although both save paths write
-                        // it.
+                        // FASpeed is optional in XElement configuration and defaults to 1000.
                         if (pElement.Attribute(ELEMENT_SPECIFICATT_FASPEED) != null)
                             m_Velocity[index].FASpeed = Convert.ToDouble(pElement.Attribute(ELEMENT_SPECIFICATT_FASPEED).Value);
                         else

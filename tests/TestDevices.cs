@@ -33,6 +33,11 @@ namespace DRAVALIN.Device.Tests
             return doc.DocumentElement;
         }
 
+        public static XmlNode Import(XmlDocument aDocument, string aText)
+        {
+            return aDocument.ImportNode(Parse(aText), true);
+        }
+
         /// <summary>
         /// Lines of a log file in the test's base folder; none when it does not exist.
         /// </summary>
