@@ -339,7 +339,7 @@ namespace DRAVALIN.Device
 
                         // Refresh raises Paint on the lamps, and the Paint handler recolours each
                         // one from its Tag.
-                        Refresh();
+                        tabPageAxisStatus.Refresh();
                     }
                 });
             if (Visible)

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -81,6 +82,10 @@ namespace DRAVALIN.Device.Tests
                 Assert.Equal(true, Lamp(form, "labelORG", 0).Tag);
                 Assert.Equal(false, Lamp(form, "labelORG", 1).Tag);
                 Assert.Equal(false, Lamp(form, "labelELP", 1).Tag);
+                // lb_Paint has recoloured the lamps from their Tags.
+                Assert.True(StandIn.Pump(() => Color.Red == Lamp(form, "labelServo", 1).BackColor));
+                Assert.Equal(Color.Red, Lamp(form, "labelORG", 0).BackColor);
+                Assert.Equal(Color.Blue, Lamp(form, "labelORG", 1).BackColor);
 
                 tabs.SelectedIndex = 0;
                 form.UpdateAxisStatus(1, (ushort)MotionDevice.EAxisStatus.HW_CW_LIMIT);
