@@ -120,6 +120,7 @@ namespace DRAVALIN.Device
 			m_DelegateOnGetPosition = null;
 			m_DelegateOnGetIOStatus = null;
 			m_DelegateOnGetAxisStatus = null;
+			base.Dispose();
 		}
 
 		/// <summary>

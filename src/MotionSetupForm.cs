@@ -59,26 +59,30 @@ namespace DRAVALIN.Device
             DoubleBuffered = true;
             m_Table = new System.Data.DataTable("Axis Setup");
             m_Table.Columns.Add("Name", typeof(string));
-            m_Table.Columns.Add("StartVel", typeof(int));
-            m_Table.Columns.Add("MaxVel", typeof(int));
-            m_Table.Columns.Add("HomeStartVel", typeof(int));
-            m_Table.Columns.Add("HomeVel", typeof(int));
-            m_Table.Columns.Add("JogStartVel", typeof(int));
-            m_Table.Columns.Add("JogMaxVel", typeof(int));
-            m_Table.Columns.Add("ScanVel", typeof(int));
+            m_Table.Columns.Add("StartVel", typeof(double));
+            m_Table.Columns.Add("MaxVel", typeof(double));
+            m_Table.Columns.Add("HomeStartVel", typeof(double));
+            m_Table.Columns.Add("HomeVel", typeof(double));
+            m_Table.Columns.Add("JogStartVel", typeof(double));
+            m_Table.Columns.Add("JogMaxVel", typeof(double));
+            m_Table.Columns.Add("ScanVel", typeof(double));
             m_Table.Columns.Add("Accel", typeof(double));
             m_Table.Columns.Add("Decel", typeof(double));
-            m_Table.Columns.Add("PositiveLimit", typeof(int));
-            m_Table.Columns.Add("NegativeLimit", typeof(int));
+            m_Table.Columns.Add("PositiveLimit", typeof(double));
+            m_Table.Columns.Add("NegativeLimit", typeof(double));
             // Name is shown but not editable. Apply still copies it back, so it keeps the value
             // that was loaded.
             m_Table.Columns["Name"].ReadOnly = true;
+            // Apply converts every value back, so a value cell may not be left empty.
+            for (int i = 1; i < m_Table.Columns.Count; i++)
+                m_Table.Columns[i].AllowDBNull = false;
             dataGridViewAxisSetup.DataSource = m_Table;
 
             m_TableResolution = new System.Data.DataTable("Axis Resolution");
             m_TableResolution.Columns.Add("Name", typeof(string));
             m_TableResolution.Columns.Add("Resolution", typeof(double));
             m_TableResolution.Columns["Name"].ReadOnly = true;
+            m_TableResolution.Columns["Resolution"].AllowDBNull = false;
             dataGridViewResolutionSetup.DataSource = m_TableResolution;
         }
         /// <summary>
@@ -104,7 +108,8 @@ namespace DRAVALIN.Device
 
             m_Table.Clear();
             m_Table.Dispose();
-            tabPageAxisStatus.Controls.Clear();
+            // Disposing each label, lamp or header, also takes it off the page.
+            while (tabPageAxisStatus.Controls.Count > 0) tabPageAxisStatus.Controls[0].Dispose();
 
             m_TableResolution.Clear();
             m_TableResolution.Dispose();
@@ -450,6 +455,7 @@ namespace DRAVALIN.Device
                 {
                     cell.Value = form.Resolution;
                 }
+                form.Dispose();
             }
         }
     }

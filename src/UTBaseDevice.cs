@@ -422,6 +422,7 @@ namespace DRAVALIN.Device
         {
             m_OnResponse = null;
             m_OnShowMessage = null;
+            base.Dispose();
         }
         ~UTReaderDevice()
         {
@@ -576,6 +577,7 @@ namespace DRAVALIN.Device
         {
             m_OnResponse = null;
             m_OnShowMessage = null;
+            base.Dispose();
         }
         ~UTLightDevice()
         {

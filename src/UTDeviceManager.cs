@@ -50,11 +50,18 @@ namespace DRAVALIN.Device
 
         /// <summary>
         /// The finalizer runs the full Dispose, including saving the file and disposing every
-        /// device.
+        /// device. An error there is logged, since one thrown from a finalizer ends the process.
         /// </summary>
         ~UTDeviceManager()
         {
-            Dispose();
+            try
+            {
+                Dispose();
+            }
+            catch (Exception ex)
+            {
+                UtLogHandler.Instance().HandleLog(LOG_TYPE.ERROR, ex, "Error");
+            }
         }
 
         public int DeviceCount
@@ -87,6 +94,14 @@ namespace DRAVALIN.Device
             if (null != m_XmlDoc)
             {
                 m_DeviceConfilgName = aFileName;
+                // Devices of an earlier load are disposed, since Load replaces the nodes they
+                // keep.
+                foreach (UTBaseDevice tmpDevice in m_DeviceList)
+                {
+                    if (null != tmpDevice)
+                        tmpDevice.Dispose();
+                }
+                m_DeviceList.Clear();
                 // The file name is stored before Load, so a later SaveToFile() targets this file
                 // even if loading fails.
                 m_XmlDoc.Load(aFileName);

@@ -62,6 +62,7 @@ namespace DRAVALIN.Device
 				Array.Clear(m_OutputNode, 0, m_OutputNode.Length);
 			m_OutputNode = null;
 			m_DelegateOnIOChange = null;
+			base.Dispose();
 		}
 		~UTIODevice()
 		{
@@ -169,9 +170,12 @@ namespace DRAVALIN.Device
 			try
 			{
 				// The XElement loader requires FilePath, while the XmlElement loader tolerates its
-				// absence. It also never reads CardNumber, so m_CardNumber keeps its previous
-				// value.
+				// absence. CardNumber is optional in both and defaults to 0.
 				m_Type = Convert.ToInt32(pXElement.Attribute(ELEMENT_SPECIFICATT_TYPE).Value);
+				if (null != pXElement.Attribute(ELEMENT_SPECIFICATT_CARDNUMBER))
+					m_CardNumber = Convert.ToInt32(pXElement.Attribute(ELEMENT_SPECIFICATT_CARDNUMBER).Value);
+				else
+					m_CardNumber = 0;
 				m_FilePath = (pXElement.Attribute(ELEMENT_SPECIFICATT_FILEPATH).Value);
 				bRes = true;
 			}

@@ -101,6 +101,21 @@ namespace DRAVALIN.Device.Tests
         }
 
         [Fact]
+        public void EveryKindOfDeviceDisposesItsChildren()
+        {
+            foreach (UTBaseDevice parent in new UTBaseDevice[] { new TestIOCard(), new TestReader(), new TestLight(), new SimMotion.SimMotionDevice() }) {
+                UTBaseDevice child = new TestCamera();
+                parent.AddChildDevice(ref child);
+                child.Initiate();
+                parent.Initiate();
+                parent.Dispose();
+                Assert.False(child.Active);
+                Assert.False(parent.Active);
+                Assert.Equal(0, parent.GetChildDeviceCount());
+            }
+        }
+
+        [Fact]
         public void IOCardNumberIsOptionalAndReported()
         {
             TestIOCard card = new TestIOCard();
@@ -114,6 +129,10 @@ namespace DRAVALIN.Device.Tests
 
             Assert.False(card.LoadFromElement(TestXml.Parse(
                 "<Device ID='1' PlugInName='io.dll'><CommonAtt/><SpecificAtt CardNumber='3'/></Device>")));
+
+            Assert.True(card.LoadFromElement(XElement.Parse(
+                "<Device ID='1' PlugInName='io.dll'><CommonAtt><Name/><Description/></CommonAtt><SpecificAtt Type='1' CardNumber='4' FilePath=''/></Device>")));
+            Assert.Equal(4, card.CardNumber);
         }
     }
 }

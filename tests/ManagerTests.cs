@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using DRAVALIN.CommonUtility;
 using Xunit;
@@ -11,8 +14,9 @@ namespace DRAVALIN.Device.Tests
         public void LoadsTheStandInCardWithSpeedsInPulses()
         {
             UTDeviceManager manager = new UTDeviceManager();
+            string file = StandIn.Write(StandIn.Card(1, StandIn.PlugIn));
             try {
-                Assert.True(manager.LoadFormFile(StandIn.Write(StandIn.Card(1, StandIn.PlugIn))));
+                Assert.True(manager.LoadFormFile(file));
                 Assert.Equal(1, manager.DeviceCount);
                 MotionDevice motion = Assert.IsAssignableFrom<MotionDevice>(manager.GetDevice(0));
                 Assert.Equal("Stage", motion.Name);
@@ -23,6 +27,12 @@ namespace DRAVALIN.Device.Tests
                 Assert.Equal(0.1, motion.Velocity[0].Accel);
                 Assert.Equal(500, motion.Velocity[0].FASpeed);
                 Assert.Null(manager.GetDevice(1));
+
+                // Loading again replaces the devices and disposes the old ones.
+                Assert.True(manager.LoadFormFile(file));
+                Assert.Equal(1, manager.DeviceCount);
+                Assert.NotSame(motion, manager.GetDevice(0));
+                Assert.Null(motion.Velocity);
             }
             finally {
                 manager.Dispose();
@@ -49,6 +59,21 @@ namespace DRAVALIN.Device.Tests
                 manager.Dispose();
                 empty.Dispose();
             }
+        }
+
+        [Fact]
+        public void FinalizerLogsASaveThatFailsInsteadOfThrowing()
+        {
+            string file;
+            UTDeviceManager manager = StandIn.Load(out file);
+            int before = TestXml.LogLines("Error").Length;
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+
+            typeof(UTDeviceManager).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, null);
+            GC.SuppressFinalize(manager);
+            manager.GetDevice(0).Dispose();
+            Assert.Contains(TestXml.LogLines("Error").Skip(before), line => line.Contains(file));
         }
 
         [Fact]

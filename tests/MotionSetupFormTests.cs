@@ -36,11 +36,17 @@ namespace DRAVALIN.Device.Tests
             MotionDevice motion = (MotionDevice)manager.GetDevice(0);
             Form form = (Form)motion.GetSetupForm();
             try {
+                motion.AxisJogMax(1, 20500);
                 form.Show();
                 DataGridView grid = StandIn.Find<DataGridView>(form, "dataGridViewAxisSetup");
                 Assert.Equal(2, grid.Rows.Count);
-                Assert.Equal(50, grid.Rows[0].Cells["MaxVel"].Value);
-                Assert.Equal(200, grid.Rows[1].Cells["PositiveLimit"].Value);
+                Assert.Equal(50.0, grid.Rows[0].Cells["MaxVel"].Value);
+                Assert.Equal(200.0, grid.Rows[1].Cells["PositiveLimit"].Value);
+                Assert.Equal(20.5, grid.Rows[1].Cells["JogMaxVel"].Value);
+
+                // The empty value a cleared cell commits is refused, and the cell keeps its value.
+                DataTable table = (DataTable)grid.DataSource;
+                Assert.Throws<NoNullAllowedException>(() => table.Rows[1]["StartVel"] = System.DBNull.Value);
 
                 motion.AbsMove(1, 1e9);
                 Assert.Equal(1e9, motion.GetPosition(1));
@@ -49,6 +55,8 @@ namespace DRAVALIN.Device.Tests
                 StandIn.Find<Button>(form, "buttonApply").PerformClick();
 
                 Assert.Equal(80000, motion.Velocity[0].MaxVel, 6);
+                Assert.Equal(20500, motion.Velocity[1].JogMaxVel, 6);
+                Assert.Equal(1000, motion.Velocity[1].StartVel, 6);
                 Assert.Equal("80", SavedAxis(file, 0, "MaxVel"));
                 // Soft limits now hold each axis inside its travel.
                 motion.AbsMove(0, 1e9);

@@ -6,7 +6,8 @@ using System.Xml;
 namespace DRAVALIN.Device.Tests
 {
     /// <summary>
-    /// The caller's part: the smallest concrete I/O card and camera that the library's bases need.
+    /// The caller's part: the smallest concrete I/O card, camera, code reader and light controller
+    /// that the library's bases need.
     /// </summary>
     public class TestIOCard : UTIODevice
     {
@@ -22,6 +23,25 @@ namespace DRAVALIN.Device.Tests
         public override bool SnapToFile(string aFileName) { return true; }
         public override bool SnapToFile(string aFileName, ImageFormat aType) { return true; }
         public override bool SnapToFile(string aFileName, ImageFormat aType, int iXSize, int iYSize) { return true; }
+    }
+
+    public class TestReader : UTReaderDevice
+    {
+        public override bool Connect() { return true; }
+        public override void DisConnect() { }
+        public override void Clear() { }
+        public override void Decode() { }
+    }
+
+    public class TestLight : UTLightDevice
+    {
+        public override bool Connect() { return true; }
+        public override void DisConnect() { }
+        public override void Clear() { }
+        public override void PowerOn(bool bOn) { }
+        public override void SetLight(int iID, int iChannel, int iValue) { }
+        public override void SetLut(int iIndex, int iID, int iChannel, int iValue) { }
+        public override void GetLut(int iIndex) { }
     }
 
     static class TestXml
