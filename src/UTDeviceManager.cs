@@ -18,10 +18,10 @@ namespace DRAVALIN.Device
         private const string ELEMENT_PLUGINDEVICE = "PlugInDevice";
         private List<UTBaseDevice> m_DeviceList;
         private XmlDocument m_XmlDoc;
-        private string m_DeviceConfilgName;
+        private string m_DeviceConfigName;
         public UTDeviceManager()
         {
-            m_DeviceConfilgName = "";
+            m_DeviceConfigName = "";
             m_DeviceList = new List<UTBaseDevice>();
             m_XmlDoc = new XmlDocument();
         }
@@ -30,7 +30,7 @@ namespace DRAVALIN.Device
         {
             // Dispose writes the configuration back first, so the file is saved on every dispose,
             // including the one the finalizer triggers.
-            SaveToFile(m_DeviceConfilgName);
+            SaveToFile(m_DeviceConfigName);
             if (null != m_DeviceList)
             {
                 foreach (UTBaseDevice tmpDevice in m_DeviceList)
@@ -93,7 +93,7 @@ namespace DRAVALIN.Device
             Boolean ret = false;
             if (null != m_XmlDoc)
             {
-                m_DeviceConfilgName = aFileName;
+                m_DeviceConfigName = aFileName;
                 // Devices of an earlier load are disposed, since Load replaces the nodes they
                 // keep.
                 foreach (UTBaseDevice tmpDevice in m_DeviceList)
@@ -135,7 +135,7 @@ namespace DRAVALIN.Device
 
         public Boolean SaveToFile()
         {
-            return SaveToFile(m_DeviceConfilgName);
+            return SaveToFile(m_DeviceConfigName);
         }
 
         public Boolean SaveToFile(String aFileName)
@@ -151,7 +151,7 @@ namespace DRAVALIN.Device
                     {
                         foreach (UTBaseDevice tmpDevice in m_DeviceList)
                         {
-                            UpdataDevieNode(tmpDevice, tmpDevice.Element as XmlElement);
+                            UpdateDeviceNode(tmpDevice, tmpDevice.Element as XmlElement);
                         }
                         m_XmlDoc.Save(aFileName);
                         ret = true;
@@ -208,7 +208,7 @@ namespace DRAVALIN.Device
             return ret;
         }
 
-        private void UpdataDevieNode(UTBaseDevice aDevice, XmlElement aElement)
+        private void UpdateDeviceNode(UTBaseDevice aDevice, XmlElement aElement)
         {
             if(null != aDevice && null != aElement)
             {
@@ -220,7 +220,7 @@ namespace DRAVALIN.Device
                     SubDevice = aDevice.GetChildDevice(i);
                     if(null != SubDevice)
                     {
-                        UpdataDevieNode(SubDevice, SubDevice.Element as XmlElement);
+                        UpdateDeviceNode(SubDevice, SubDevice.Element as XmlElement);
                     }
                 }
             }
@@ -236,8 +236,8 @@ namespace DRAVALIN.Device
                 String Path = aNode.Attributes["PlugInName"].Value;
                 if (!System.IO.Path.IsPathRooted(Path))
                 {
-                    Process CurProccess = Process.GetCurrentProcess();
-                    ProcessModule CurModule = CurProccess.MainModule;
+                    Process CurProcess = Process.GetCurrentProcess();
+                    ProcessModule CurModule = CurProcess.MainModule;
                     String Dir = System.IO.Path.GetDirectoryName(CurModule.FileName);
                     // A relative plug-in name is resolved against the directory of the main
                     // executable, not the current working directory. For example, "Cam.dll" beside
