@@ -22,7 +22,7 @@ namespace DRAVALIN.Device
         System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel2;
         private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Button buttonApplyResoluation;
+        private System.Windows.Forms.Button buttonApplyResolution;
         private System.Windows.Forms.DataGridView dataGridViewResolutionSetup;
         private System.Windows.Forms.GroupBox groupBoxName;
 
@@ -52,7 +52,7 @@ namespace DRAVALIN.Device
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.buttonApplyResoluation = new System.Windows.Forms.Button();
+            this.buttonApplyResolution = new System.Windows.Forms.Button();
             this.dataGridViewResolutionSetup = new System.Windows.Forms.DataGridView();
             this.groupBoxName = new System.Windows.Forms.GroupBox();
             this.tabControl1.SuspendLayout();
@@ -257,7 +257,7 @@ namespace DRAVALIN.Device
             // 
             // panel1
             // 
-            this.panel1.Controls.Add(this.buttonApplyResoluation);
+            this.panel1.Controls.Add(this.buttonApplyResolution);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel1.Location = new System.Drawing.Point(1, 352);
             this.panel1.Margin = new System.Windows.Forms.Padding(1);
@@ -265,17 +265,17 @@ namespace DRAVALIN.Device
             this.panel1.Size = new System.Drawing.Size(968, 48);
             this.panel1.TabIndex = 1;
             // 
-            // buttonApplyResoluation
+            // buttonApplyResolution
             // 
-            this.buttonApplyResoluation.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.buttonApplyResoluation.Font = new System.Drawing.Font("Consolas", 14.25F, System.Drawing.FontStyle.Bold);
-            this.buttonApplyResoluation.Location = new System.Drawing.Point(0, 0);
-            this.buttonApplyResoluation.Name = "buttonApplyResoluation";
-            this.buttonApplyResoluation.Size = new System.Drawing.Size(968, 48);
-            this.buttonApplyResoluation.TabIndex = 0;
-            this.buttonApplyResoluation.Text = "Apply";
-            this.buttonApplyResoluation.UseVisualStyleBackColor = true;
-            this.buttonApplyResoluation.Click += new System.EventHandler(this.buttonApplyResoluation_Click);
+            this.buttonApplyResolution.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.buttonApplyResolution.Font = new System.Drawing.Font("Consolas", 14.25F, System.Drawing.FontStyle.Bold);
+            this.buttonApplyResolution.Location = new System.Drawing.Point(0, 0);
+            this.buttonApplyResolution.Name = "buttonApplyResolution";
+            this.buttonApplyResolution.Size = new System.Drawing.Size(968, 48);
+            this.buttonApplyResolution.TabIndex = 0;
+            this.buttonApplyResolution.Text = "Apply";
+            this.buttonApplyResolution.UseVisualStyleBackColor = true;
+            this.buttonApplyResolution.Click += new System.EventHandler(this.buttonApplyResolution_Click);
             // 
             // dataGridViewResolutionSetup
             // 

@@ -161,7 +161,7 @@ namespace DRAVALIN.Device
         {
             CreateVelocityUI();
             CreateAxisStatusUI();
-            CreateResoluationUI();
+            CreateResolutionUI();
         }
         /// <summary>
         /// Grid values are pulse values multiplied by PulseResolution. For example, MaxVel 2000
@@ -192,7 +192,7 @@ namespace DRAVALIN.Device
             }
         }
 
-        private void CreateResoluationUI()
+        private void CreateResolutionUI()
         {
             m_TableResolution.Clear();
             if (m_Motion != null)
@@ -383,7 +383,7 @@ namespace DRAVALIN.Device
             }
 
         }
-        private void buttonApplyResoluation_Click(object sender, EventArgs e)
+        private void buttonApplyResolution_Click(object sender, EventArgs e)
         {
             if (m_Motion != null && m_Motion.Velocity != null)
             {

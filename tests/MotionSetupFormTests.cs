@@ -133,7 +133,7 @@ namespace DRAVALIN.Device.Tests
                     new object[] { new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)) });
                 Assert.Equal(0.0025, (double)grid.Rows[1].Cells["Resolution"].Value, 12);
 
-                StandIn.Find<Button>(form, "buttonApplyResoluation").PerformClick();
+                StandIn.Find<Button>(form, "buttonApplyResolution").PerformClick();
                 Assert.Equal(0.0025, motion.Velocity[1].ActualResolution, 12);
                 Assert.Equal(0.001, motion.Velocity[1].PulseResolution, 12);
                 Assert.Equal("0.0025", SavedAxis(file, 1, "ActualResolution"));
