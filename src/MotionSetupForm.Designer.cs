@@ -19,9 +19,9 @@ namespace DRAVALIN.Device
         System.Windows.Forms.Label labelORG;
         System.Windows.Forms.Label labelELN;
         System.Windows.Forms.Label labelINP;
-        System.Windows.Forms.TabPage tabPage1;
+        System.Windows.Forms.TabPage tabPageAxisResolution;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel2;
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel panelAxisResolution;
         private System.Windows.Forms.Button buttonApplyResolution;
         private System.Windows.Forms.DataGridView dataGridViewResolutionSetup;
         private System.Windows.Forms.GroupBox groupBoxName;
@@ -49,9 +49,9 @@ namespace DRAVALIN.Device
             this.labelELP = new System.Windows.Forms.Label();
             this.labelORG = new System.Windows.Forms.Label();
             this.labelELN = new System.Windows.Forms.Label();
-            this.tabPage1 = new System.Windows.Forms.TabPage();
+            this.tabPageAxisResolution = new System.Windows.Forms.TabPage();
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.panelAxisResolution = new System.Windows.Forms.Panel();
             this.buttonApplyResolution = new System.Windows.Forms.Button();
             this.dataGridViewResolutionSetup = new System.Windows.Forms.DataGridView();
             this.groupBoxName = new System.Windows.Forms.GroupBox();
@@ -61,9 +61,9 @@ namespace DRAVALIN.Device
             this.panelAxisSetup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewAxisSetup)).BeginInit();
             this.tabPageAxisStatus.SuspendLayout();
-            this.tabPage1.SuspendLayout();
+            this.tabPageAxisResolution.SuspendLayout();
             this.tableLayoutPanel2.SuspendLayout();
-            this.panel1.SuspendLayout();
+            this.panelAxisResolution.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewResolutionSetup)).BeginInit();
             this.groupBoxName.SuspendLayout();
             this.SuspendLayout();
@@ -73,7 +73,7 @@ namespace DRAVALIN.Device
             this.tabControl1.Appearance = System.Windows.Forms.TabAppearance.FlatButtons;
             this.tabControl1.Controls.Add(this.tabPageAxisSetup);
             this.tabControl1.Controls.Add(this.tabPageAxisStatus);
-            this.tabControl1.Controls.Add(this.tabPage1);
+            this.tabControl1.Controls.Add(this.tabPageAxisResolution);
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl1.Location = new System.Drawing.Point(3, 22);
             this.tabControl1.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
@@ -229,22 +229,22 @@ namespace DRAVALIN.Device
             this.labelELN.Text = "EL-";
             this.labelELN.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // tabPage1
+            // tabPageAxisResolution
             // 
-            this.tabPage1.Controls.Add(this.tableLayoutPanel2);
-            this.tabPage1.Location = new System.Drawing.Point(4, 31);
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage1.Size = new System.Drawing.Size(976, 407);
-            this.tabPage1.TabIndex = 2;
-            this.tabPage1.Text = "Axis Resolution";
-            this.tabPage1.UseVisualStyleBackColor = true;
+            this.tabPageAxisResolution.Controls.Add(this.tableLayoutPanel2);
+            this.tabPageAxisResolution.Location = new System.Drawing.Point(4, 31);
+            this.tabPageAxisResolution.Name = "tabPageAxisResolution";
+            this.tabPageAxisResolution.Padding = new System.Windows.Forms.Padding(3);
+            this.tabPageAxisResolution.Size = new System.Drawing.Size(976, 407);
+            this.tabPageAxisResolution.TabIndex = 2;
+            this.tabPageAxisResolution.Text = "Axis Resolution";
+            this.tabPageAxisResolution.UseVisualStyleBackColor = true;
             // 
             // tableLayoutPanel2
             // 
             this.tableLayoutPanel2.ColumnCount = 1;
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tableLayoutPanel2.Controls.Add(this.panel1, 0, 1);
+            this.tableLayoutPanel2.Controls.Add(this.panelAxisResolution, 0, 1);
             this.tableLayoutPanel2.Controls.Add(this.dataGridViewResolutionSetup, 0, 0);
             this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel2.Location = new System.Drawing.Point(3, 3);
@@ -255,15 +255,15 @@ namespace DRAVALIN.Device
             this.tableLayoutPanel2.Size = new System.Drawing.Size(970, 401);
             this.tableLayoutPanel2.TabIndex = 1;
             // 
-            // panel1
+            // panelAxisResolution
             // 
-            this.panel1.Controls.Add(this.buttonApplyResolution);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panel1.Location = new System.Drawing.Point(1, 352);
-            this.panel1.Margin = new System.Windows.Forms.Padding(1);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(968, 48);
-            this.panel1.TabIndex = 1;
+            this.panelAxisResolution.Controls.Add(this.buttonApplyResolution);
+            this.panelAxisResolution.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelAxisResolution.Location = new System.Drawing.Point(1, 352);
+            this.panelAxisResolution.Margin = new System.Windows.Forms.Padding(1);
+            this.panelAxisResolution.Name = "panelAxisResolution";
+            this.panelAxisResolution.Size = new System.Drawing.Size(968, 48);
+            this.panelAxisResolution.TabIndex = 1;
             // 
             // buttonApplyResolution
             // 
@@ -329,9 +329,9 @@ namespace DRAVALIN.Device
             this.panelAxisSetup.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewAxisSetup)).EndInit();
             this.tabPageAxisStatus.ResumeLayout(false);
-            this.tabPage1.ResumeLayout(false);
+            this.tabPageAxisResolution.ResumeLayout(false);
             this.tableLayoutPanel2.ResumeLayout(false);
-            this.panel1.ResumeLayout(false);
+            this.panelAxisResolution.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewResolutionSetup)).EndInit();
             this.groupBoxName.ResumeLayout(false);
             this.ResumeLayout(false);
