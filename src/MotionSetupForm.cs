@@ -330,9 +330,8 @@ namespace DRAVALIN.Device
                     // hidden between the outer check and the marshalled call.
                     if (!Visible || this == null) return;
 
-                    // Index 1 is the Axis Status tab. Updates that arrive while another tab is
-                    // showing are dropped.
-                    if (tabControl1.SelectedIndex == 1)
+                    // Updates that arrive while another tab is showing are dropped.
+                    if (tabControl1.SelectedTab == tabPageAxisStatus)
                     {
                         // Each lamp turns on only when every bit of its flag is set in Status.
                         if (m_labelAlm[aAxis] != null) m_labelAlm[aAxis].Tag = ((Status & (int)MotionDevice.EAxisStatus.HW_CW_LIMIT_ERROR) == (int)MotionDevice.EAxisStatus.HW_CW_LIMIT_ERROR);

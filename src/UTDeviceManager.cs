@@ -108,7 +108,7 @@ namespace DRAVALIN.Device
                 XmlNode parentNode = m_XmlDoc.SelectSingleNode(ELEMENT_PLUGINDEVICE);
                 if (null != parentNode)
                 {
-                    XmlNodeList deviceList = parentNode.SelectNodes("Device");
+                    XmlNodeList deviceList = parentNode.SelectNodes(UTBaseDevice.ELEMENT_DEVICE);
                     if (null != deviceList && 0 < deviceList.Count)
                     {
                         UTBaseDevice tmpDevice;
@@ -146,7 +146,7 @@ namespace DRAVALIN.Device
                 XmlNode parentNode = m_XmlDoc.SelectSingleNode(ELEMENT_PLUGINDEVICE);
                 if (null != parentNode)
                 {
-                    XmlNodeList deviceList = parentNode.SelectNodes("Device");
+                    XmlNodeList deviceList = parentNode.SelectNodes(UTBaseDevice.ELEMENT_DEVICE);
                     if (null != deviceList)
                     {
                         foreach (UTBaseDevice tmpDevice in m_DeviceList)
@@ -185,7 +185,7 @@ namespace DRAVALIN.Device
             UTBaseDevice ret = null;
             if(null != aNode)
             {
-                if(0 == aNode.Name.CompareTo("Device"))
+                if(0 == aNode.Name.CompareTo(UTBaseDevice.ELEMENT_DEVICE))
                 {
                     try
                     {
@@ -233,7 +233,7 @@ namespace DRAVALIN.Device
             {
                 // A missing PlugInName attribute throws here; CreateDeviceByNode catches and logs
                 // it.
-                String Path = aNode.Attributes["PlugInName"].Value;
+                String Path = aNode.Attributes[UTBaseDevice.ELEMENT_PLUGINNAME].Value;
                 if (!System.IO.Path.IsPathRooted(Path))
                 {
                     Process CurProcess = Process.GetCurrentProcess();
