@@ -538,7 +538,7 @@ namespace DRAVALIN.Device
             {
                 // The node list is copied into an array first, so that setting attributes while
                 // iterating cannot disturb the live XmlNodeList.
-                XmlElement[] Axis = ((XmlNodeList)pXmlElement.SelectNodes(ELEMENT_SPECIFICATT_AXIS)).Cast<XmlElement>().ToArray();
+                XmlElement[] Axis = pXmlElement.SelectNodes(ELEMENT_SPECIFICATT_AXIS).Cast<XmlElement>().ToArray();
 
                 // When no velocities have been loaded, no Axis attributes are written, yet the
                 // method still returns true.

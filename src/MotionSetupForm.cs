@@ -375,7 +375,7 @@ namespace DRAVALIN.Device
                     m_Motion.Velocity[i].NegativeLimit = Convert.ToDouble(m_Table.Rows[i]["NegativeLimit"]) / m_Motion.Velocity[i].PulseResolution;
                     // Soft limits are enabled on every axis each time Apply runs, using the limits
                     // just written.
-                    m_Motion.EnableSoftLimit((int)i, 1);
+                    m_Motion.EnableSoftLimit(i, 1);
                 }
                 // Saves the whole configuration once, after all axes have been updated.
                 m_Motion.Manager.SaveToFile();
@@ -445,7 +445,6 @@ namespace DRAVALIN.Device
 
             if (cell.ReadOnly == false && e.Button == MouseButtons.Right)
             {
-                Point p = this.dataGridViewResolutionSetup.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, true).Location;
                 TransferForm form = new TransferForm();
                 form.StartPosition = FormStartPosition.Manual;
                 form.Location = new Point(Cursor.Position.X, Cursor.Position.Y);

@@ -209,9 +209,8 @@ namespace DRAVALIN.Device
                 m_ID = Convert.ToInt32(pXElement.Attribute(ELEMENT_ID).Value);
                 m_PlugInName = pXElement.Attribute(ELEMENT_PLUGINNAME).Value;
 
-                // Since valid starts false, |= gives the same result as plain assignment. The
-                // result is true only if both the common and the specific loads succeed.
-                valid |= LoadCommonAttribute(pXElement.Element(ELEMENT_COMMONATT));
+                // The result is true only if both the common and the specific loads succeed.
+                valid = LoadCommonAttribute(pXElement.Element(ELEMENT_COMMONATT));
                 valid &= LoadSpecificAttribute(pXElement.Element(ELEMENT_SPECIFICATT));
             }
 

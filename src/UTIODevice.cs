@@ -74,8 +74,7 @@ namespace DRAVALIN.Device
 		/// <returns></returns>
 		public override bool Initiate()
 		{
-			bool bRes = base.Initiate();
-			return bRes;
+			return base.Initiate();
 		}
 
 		/// <summary>
