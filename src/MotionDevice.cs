@@ -53,7 +53,7 @@ namespace DRAVALIN.Device
 			SERVO_OFF = 0x0020,
 		}
 		
-		#region Protected Method
+		#region Element Names & Protected Members
 		//marker attribute
 		private const string ELEMENT_SPECIFICATT_AXISNUM = "AxisNum";
 		private const string ELEMENT_SPECIFICATT_FILEPATH = "FilePath";
@@ -85,7 +85,7 @@ namespace DRAVALIN.Device
 		protected DelegateOnGetIOStatus m_DelegateOnGetIOStatus;
 		protected DelegateOnGetAxisStatus m_DelegateOnGetAxisStatus;
 		protected int _lastMessage;
-		#endregion Protected Method
+		#endregion Element Names & Protected Members
 
 		#region Protected Variable
 		protected int m_AxisNum;
@@ -93,7 +93,7 @@ namespace DRAVALIN.Device
 		protected string m_FilePath;
 		#endregion Protected Variable
 
-		#region Constructer & Destructer
+		#region Constructor & Destructor
 		/// <summary>
 		/// 运控类默认构造函数
 		/// </summary>
@@ -131,7 +131,7 @@ namespace DRAVALIN.Device
 		{
 			Dispose();
 		}
-		#endregion Constructer & Destructer
+		#endregion Constructor & Destructor
 
 		#region Public Method
 		public override bool Initiate()
@@ -358,7 +358,7 @@ namespace DRAVALIN.Device
         }
         #endregion Public Method
 
-		#region Protected Method
+		#region Card Methods
         /// <summary>
         /// The card's hardware operations are declared below, and each concrete controller supplies
         /// them. Values passed to the move calls are expected in the same units that m_Velocity
@@ -421,9 +421,9 @@ namespace DRAVALIN.Device
         public abstract int GetIOStatus();
         public abstract void IntCcontrol(int CardID, int value);
         public abstract void MotionIntFactor(int AxisNo, int value);
-		#endregion Protected Method
+		#endregion Card Methods
 
-        #region Support XmlElement Memethods
+        #region Support XmlElement Methods
         /// <summary>
 		/// 通过XmlElement的特定属性加载对象确切属性
 		/// </summary>
@@ -591,10 +591,10 @@ namespace DRAVALIN.Device
 
             return blRet;
         }
-        #endregion Support XmlElement Memethods
+        #endregion Support XmlElement Methods
 
 
-        #region Support XElement Memethods
+        #region Support XElement Methods
         /// <summary>
 		/// 通过XElement的特定属性加载对象确切属性
 		/// </summary>
