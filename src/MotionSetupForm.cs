@@ -108,7 +108,7 @@ namespace DRAVALIN.Device
 
             m_Table.Clear();
             m_Table.Dispose();
-            // Disposing each label, lamp or header, also takes it off the page.
+            // Disposing each label, lamp or header also takes it off the page.
             while (tabPageAxisStatus.Controls.Count > 0) tabPageAxisStatus.Controls[0].Dispose();
 
             m_TableResolution.Clear();

@@ -7,9 +7,9 @@ namespace DRAVALIN.Device.Tests
     {
         static void Type(Form aForm, string aDistance, string aPulses)
         {
-            ((TextBox)aForm.Controls.Find("textBoxDistance", true)[0]).Text = aDistance;
-            ((TextBox)aForm.Controls.Find("textBoxPulses", true)[0]).Text = aPulses;
-            ((Button)aForm.Controls.Find("buttonOK", true)[0]).PerformClick();
+            StandIn.Find<TextBox>(aForm, "textBoxDistance").Text = aDistance;
+            StandIn.Find<TextBox>(aForm, "textBoxPulses").Text = aPulses;
+            StandIn.Find<Button>(aForm, "buttonOK").PerformClick();
         }
 
         [Fact]
@@ -29,14 +29,14 @@ namespace DRAVALIN.Device.Tests
                 string[] messages = new string[2];
                 bool[] open = new bool[2];
                 form.Shown += (s, e) => {
-                    Label message = (Label)form.Controls.Find("labelMessage", true)[0];
+                    Label message = StandIn.Find<Label>(form, "labelMessage");
                     Type(form, "", "5000");
                     messages[0] = message.Text;
                     open[0] = form.Visible && form.DialogResult == DialogResult.None;
                     Type(form, "10", "0");
                     messages[1] = message.Text;
                     open[1] = form.Visible && form.DialogResult == DialogResult.None;
-                    ((Button)form.Controls.Find("buttonCancel", true)[0]).PerformClick();
+                    StandIn.Find<Button>(form, "buttonCancel").PerformClick();
                 };
                 Assert.Equal(DialogResult.Cancel, form.ShowDialog());
                 Assert.Equal(new[] { true, true }, open);
