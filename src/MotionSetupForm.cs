@@ -38,8 +38,9 @@ namespace DRAVALIN.Device
         protected override void Dispose(bool disposing)
         {
             // ClearUp runs first so the motion device stops calling UpdateAxisStatus before the
-            // controls it touches are disposed.
-            ClearUp();
+            // controls it touches are disposed. It runs only when code disposes the form: the
+            // finalizer thread may not dispose controls.
+            if (disposing) ClearUp();
             if (disposing && (components != null))
             {
                 components.Dispose();
